@@ -1,0 +1,10 @@
+namespace TorlaRa
+{
+	/// <summary>
+	/// Implementers receive the SKU of each completed purchase.
+	/// </summary>
+	public interface IinAppPurchaseEvents
+	{
+		void PurchaseSuccessful(string SKU);
+	}
+}
