@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using TorlaRa;
 using SelteMex;
 
-public class LevelSelectionScript : MonoBehaviour {
+public class LevelSelectionScript : MonoBehaviour, IinAppPurchaseEvents {
 
 	public Transform[] level;
 	public GameObject loadingScreen;
