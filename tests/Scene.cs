@@ -14,31 +14,13 @@ public abstract class GameTest : IDisposable
 	{
 		Engine.Reset();
 		Engine.EchoLog = false;
-		foreach (var f in typeof(Constants).GetFields().Where(f => f.IsStatic && !f.FieldType.IsArray)) f.SetValue(null, f.GetValue(null) is bool ? (object)false : f.FieldType == typeof(int) ? (object)0 : f.GetValue(null));
+		foreach (var f in typeof(Constants).GetFields().Where(f => f.IsStatic && (f.FieldType == typeof(bool) || f.FieldType == typeof(int))))
+			f.SetValue(null, f.FieldType == typeof(bool) ? (object)false : 0);
 		Constants.LevelBonus = 100; Constants.DefaultCashInHand = 450; Constants.TotalLevelInEachEpisode = 10; Constants.FeedBackDialogCounter = 1;
+		StaticVariables.soundsEnabled = true; StaticVariables.game_Pause = false;
 	}
 
 	public virtual void Dispose() { Assert.Empty(Engine.Errors); }
-
-	/// <summary>A named object in the scene, with components.</summary>
-	protected static GameObject Obj(string name, params Type[] components) { return new GameObject(name, components); }
-
-	protected static GameObject Child(GameObject parent, string name, params Type[] components)
-	{
-		GameObject go = new GameObject(name, components);
-		go.transform.parent = parent.transform;
-		return go;
-	}
-
-	/// <summary>A UI button wired to a handler, as a scene would.</summary>
-	protected static GameObject Button(string name, Action onClick)
-	{
-		GameObject go = Obj(name, typeof(Button), typeof(Image));
-		go.GetComponent<Button>().onClick.AddListener(() => onClick());
-		return go;
-	}
-
-	protected static T Add<T>(GameObject go) where T : Component { return go.AddComponent<T>(); }
 
 	/// <summary>Loads a scene through the host's builder, as Application.LoadLevel does, and runs its first frame.</summary>
 	protected static void Load(string scene, Action build)
@@ -48,5 +30,12 @@ public abstract class GameTest : IDisposable
 		Engine.Step();
 	}
 
+	protected static T Add<T>(GameObject go) where T : Component { return go.AddComponent<T>(); }
 	protected static bool Logged(string text) { return Engine.Log.Any(l => l.Contains(text)); }
+	protected static bool Shown(string name) { return GameObject.Find(name) != null; }
+	protected static string TextOf(string name) { return GameObject.Find(name).GetComponent<Text>().text; }
+	protected static void Tap(string name) { Assert.True(Engine.Tap(name), "no button " + name); Engine.Step(); }
+	protected static void Key(KeyCode key) { Engine.PressKey(key); Engine.Step(); }
+	/// <summary>The splash's music object, kept across loads.</summary>
+	protected static GameObject Music() { GameObject mm = Scenes.Obj("MM", null, typeof(AudioSource)); UnityEngine.Object.DontDestroyOnLoad(mm); return mm; }
 }

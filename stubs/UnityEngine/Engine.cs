@@ -164,6 +164,9 @@ namespace UnityEngine
 			if (building) toWake.Add(go);
 		}
 
+		/// <summary>The objects in the scene, active or not.</summary>
+		public static IEnumerable<GameObject> Objects { get { return SceneObjects(); } }
+
 		internal static IEnumerable<GameObject> SceneObjects() { return scene.ToList().Where(g => !g.destroyed); }
 
 		static IEnumerable<Component> Components()
