@@ -52,10 +52,12 @@ public static class Scenes
 		return go;
 	}
 
-	public static GameObject Dialog(string name, GameObject parent = null)
+	/// <summary>A dialog on the screen-centred canvas, hidden until shown.</summary>
+	public static GameObject Dialog(string name)
 	{
-		GameObject go = Hidden(name, parent, typeof(RectTransform), typeof(DialogAnimation));
-		return go;
+		GameObject canvas = GameObject.Find("Canvas") ?? Obj("Canvas", null, typeof(RectTransform));
+		canvas.transform.position = new Vector3(Screen.width / 2, Screen.height / 2, 0);
+		return Hidden(name, canvas, typeof(RectTransform), typeof(DialogAnimation));
 	}
 
 	public static void PlugIn()
