@@ -117,7 +117,6 @@ namespace UnityEngine
 			if (!hasDestination || stopped) return;
 			Vector3 d = Flat(target) - Flat(transform.position);
 			float left = d.magnitude, step = speed * dt;
-			if (left < 1e-5f) return;
 			Vector3 pos = transform.position;
 			if (left <= step) { transform.position = new Vector3(target.x, pos.y, target.z); return; }
 			Vector3 move = d.normalized * step;
