@@ -182,7 +182,7 @@ public class AudioScript : MonoBehaviour {
 					ElephantSource.Play();
 			}
 		}
-		else if(animation == -2) //Stop background music
+		if(animation == -2) //Stop background music
 		{
 			bgMusicAudioSource.Stop();
 		}
