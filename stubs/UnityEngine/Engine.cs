@@ -59,6 +59,7 @@ namespace UnityEngine
 		/// <summary>Back to a fresh engine: empty scene, no prefs, time 0, default screen and input.</summary>
 		public static void Reset(int seed = 0)
 		{
+			foreach (GameObject go in SceneObjects().ToList()) DestroyNow(go);
 			scene.Clear(); coroutines.Clear(); overlaps.Clear(); pendingDestroy.Clear(); tweens.Clear(); toWake.Clear();
 			building = false; pendingLevel = null;
 			time = realTime = 0; timeScale = 1f; Frame = 0;
