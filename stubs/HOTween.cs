@@ -1,6 +1,6 @@
 // Replacement for the HOTween asset (written here from the game's calls, not HOTween's code): tweens a named
 // property of an object linearly; a Vector3 given for a rotation is Euler angles; incremental loops add the
-// change again each loop. Tweener is also the path tween that the SWS replacement hands out.
+// change again each loop (the only loop type the game uses). Tweener is also the path tween that the SWS replacement hands out.
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -8,18 +8,17 @@ using UnityEngine;
 namespace Holoville.HOTween
 {
 	public enum EaseType { Linear }
-	public enum LoopType { Restart, Incremental }
+	public enum LoopType { Incremental }
 
 	public class TweenParms
 	{
 		internal string property;
 		internal object value;
 		internal int loops = 1;
-		internal LoopType loopType;
 
 		public TweenParms Prop(string name, object endValue) { property = name; value = endValue; return this; }
 		public TweenParms Ease(EaseType ease) { return this; }
-		public TweenParms Loops(int count, LoopType type) { loops = count; loopType = type; return this; }
+		public TweenParms Loops(int count, LoopType type) { loops = count; return this; }
 	}
 
 	public class Tweener
@@ -63,10 +62,7 @@ namespace Holoville.HOTween
 				float loops = duration <= 0 ? 1f : elapsed / duration;
 				bool done = parms.loops >= 0 && loops >= parms.loops;
 				if (done) loops = parms.loops;
-				float whole = (float)Math.Floor(loops), k = loops - whole;
-				if (parms.loopType == LoopType.Restart) whole = 0f;
-				if (done && parms.loopType == LoopType.Restart) k = 1f;
-				p.SetValue(target, start + change * (whole + k), null);
+				p.SetValue(target, start + change * loops, null);
 				return !done;
 			});
 			return tween;

@@ -79,7 +79,7 @@ namespace UnityEngine
 		internal override void OnCloned() { states = new Dictionary<string, AnimationState>(states); }
 	}
 
-	public enum NavMeshPathStatus { PathComplete, PathPartial, PathInvalid }
+	public enum NavMeshPathStatus { PathComplete }
 
 	/// <summary>Moves its transform straight toward the destination at speed.</summary>
 	public class NavMeshAgent : Behaviour
@@ -110,7 +110,6 @@ namespace UnityEngine
 
 		public void Stop() { stopped = true; }
 		public void Resume() { stopped = false; }
-		public bool isStopped { get { return stopped; } }
 
 		internal void Step(float dt)
 		{

@@ -11,8 +11,8 @@ namespace UnityEngine
 		public static float deltaTime { get { return Engine.FrameTime * Engine.timeScale; } }
 	}
 
-	public enum KeyCode { None, Escape, UpArrow, DownArrow, LeftArrow, RightArrow, Space, Return }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum KeyCode { None, Escape, UpArrow }
+	public enum TouchPhase { Began, Moved, Ended }
 	public enum RuntimePlatform { WindowsEditor, Android, IPhonePlayer }
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
