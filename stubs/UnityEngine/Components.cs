@@ -203,7 +203,6 @@ namespace UnityEngine
 
 	public class Collision
 	{
-		public readonly Collider collider;
-		internal Collision(Collider collider) { this.collider = collider; }
+		internal Collision() { }
 	}
 }

@@ -323,11 +323,6 @@ namespace UnityEngine
 			foreach (Coroutine co in coroutines.Where(x => x.owner == c).ToList()) { co.done = true; coroutines.Remove(co); }
 		}
 
-		internal static void StopCoroutines(GameObject go)
-		{
-			foreach (Component c in go.components) StopCoroutines(c);
-		}
-
 		// ---- physics ----
 
 		static void Physics()
@@ -356,8 +351,8 @@ namespace UnityEngine
 				}
 				else if (entered)
 				{
-					a.gameObject.SendMessage("OnCollisionEnter", new Collision(b));
-					b.gameObject.SendMessage("OnCollisionEnter", new Collision(a));
+					a.gameObject.SendMessage("OnCollisionEnter", new Collision());
+					b.gameObject.SendMessage("OnCollisionEnter", new Collision());
 				}
 			}
 			overlaps.Clear();

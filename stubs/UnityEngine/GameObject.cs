@@ -63,13 +63,6 @@ namespace UnityEngine
 			return c;
 		}
 
-		internal void RemoveComponent(Component c)
-		{
-			Engine.StopCoroutines(c);
-			components.Remove(c);
-			c.destroyed = true;
-		}
-
 		public void SetActive(bool value)
 		{
 			if (activeSelfValue == value) return;

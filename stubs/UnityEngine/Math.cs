@@ -34,8 +34,6 @@ namespace UnityEngine
 			return m > maxLength ? v * (maxLength / m) : v;
 		}
 
-		internal static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
-
 		public static Vector3 operator *(Vector3 v, float f) { return new Vector3(v.x * f, v.y * f, v.z * f); }
 		public static Vector3 operator *(float f, Vector3 v) { return v * f; }
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }

@@ -13,10 +13,10 @@ namespace UnityEngine
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
 
+		/// <summary>Destroys a GameObject at the end of the frame.</summary>
 		public static void Destroy(Object obj)
 		{
 			if (obj is GameObject) Engine.pendingDestroy.Add((GameObject)obj);
-			else if (obj is Component) ((Component)obj).gameObject.RemoveComponent((Component)obj);
 		}
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
