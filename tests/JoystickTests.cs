@@ -107,7 +107,7 @@ public class JoystickTests : GameTest
 		Assert.Equal("walk", Clip);
 		Assert.Equal(0.15f, knob.position.x, 4);
 		Engine.Run(1f);
-		Assert.Equal(51 * 0.05f * 1.5f * 10, player.eulerAngles.y, 1);
+		Assert.Equal(51 * 0.05f * 1.5f * 10, player.eulerAngles.y, 0.001);
 		Engine.MouseButtonUp();
 		Engine.Step();
 		Assert.False(stick.isJoyStickTouched);

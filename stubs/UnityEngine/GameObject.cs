@@ -191,11 +191,7 @@ namespace UnityEngine
 		/// <summary>Turns by Euler angles about the object's own axes.</summary>
 		public void Rotate(Vector3 eulers)
 		{
-			Quaternion r = localRotation * Quaternion.Euler(eulers);
-			Vector3 e = r.eulerAngles;
-			// Keep a plain turn about one axis exact and unwrapped-free.
-			if (eulers.x == 0 && eulers.z == 0 && localEuler.x == 0 && localEuler.z == 0) e = new Vector3(0, Quaternion.WrapDegrees(localEuler.y + eulers.y), 0);
-			localEuler = e;
+			localEuler = (localRotation * Quaternion.Euler(eulers)).eulerAngles;
 		}
 
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
