@@ -229,11 +229,30 @@ public static class Scenes
 		go.tag = "Enemy";
 		go.transform.localPosition = position;
 		go.GetComponent<Collider>().isTrigger = true;
+		go.GetComponent<NavMeshAgent>().stoppingDistance = 1.2f;
+		go.AddComponent<GuardSwing>();
 		EnemyAI enemy = go.AddComponent<EnemyAI>();
 		enemy.bloodEffects = Obj("EnemyBlood", go, typeof(ParticleSystem)).transform;
 		GameObject bar = Obj("LiveBar", go);
 		bar.transform.localScale = new Vector3(1, 1, 1.5f);
 		enemy.livebars = new[] { bar.transform, Obj("LiveBarBack", go).transform, Obj("EnemyIndicator", go).transform };
 		return enemy;
+	}
+}
+
+/// <summary>What the guard's strike animation gives: while its WeaponHit state runs, its reach swings out onto
+/// whom it strikes for the first half of each swing and back for the second.</summary>
+public class GuardSwing : MonoBehaviour
+{
+	public float reach = 1.5f, swing = 1f;
+	float rest, time;
+
+	void Awake() { rest = GetComponent<Collider>().radius; }
+
+	void Update()
+	{
+		bool striking = GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("WeaponHit");
+		time = striking ? (time + Time.deltaTime) % swing : 0;
+		GetComponent<Collider>().radius = striking && time < swing / 2 ? reach : rest;
 	}
 }

@@ -44,9 +44,6 @@ public class PlayerTests : GameTest
 	static EnemyAI Enemy(string name = "Enemy") { return GameObject.Find(name).GetComponent<EnemyAI>(); }
 	Animator Anim { get { return player.GetComponent<Animator>(); } }
 
-	/// <summary>A swing of the enemy's weapon: its contact with the player ends and starts again.</summary>
-	static void Swing(EnemyAI e) { Collider c = e.GetComponent<Collider>(); c.enabled = false; Engine.Step(); c.enabled = true; Engine.Step(); }
-
 	[Fact]
 	public void P1_StickMovesRelativeToCameraAndRunDoublesSpeed()
 	{
@@ -128,14 +125,11 @@ public class PlayerTests : GameTest
 		Constants.currentLevel = 8;
 		Level(l => Scenes.Enemy(l, new Vector3(3, 0, 0)));
 		Assert.Equal(100, player.currentHealth);
-		Engine.Run(2f);
-		EnemyAI enemy = Enemy();
-		Swing(enemy);
+		Engine.Run(1f); // the guard comes up and its first swing lands
 		Assert.Equal(75, player.currentHealth);
 		Assert.Equal(75f, GameObject.Find("PlayerHealth").GetComponent<Slider>().value);
 		player.currentHealth = 20;
-		Engine.Run(1.5f);
-		Swing(enemy);
+		Engine.Run(2f);
 		Assert.True(player.isDied && Anim.GetBool("isDeath"));
 		Assert.False(player.stick.GetComponent<CnControls.SimpleJoystick>().enabled);
 		Assert.Equal(0.5f, Time.timeScale);
@@ -151,22 +145,19 @@ public class PlayerTests : GameTest
 	public void P3_P8_BlowAndDeathRules()
 	{
 		// An enemy strikes only in the WeaponHit state, 1.5 s apart; damage equal to the health left kills.
-		Level(l => Scenes.Enemy(l, new Vector3(3.5f, 0, 0)));
-		EnemyAI enemy = Enemy();
-		Swing(enemy);
+		Level(l => Scenes.Enemy(l, new Vector3(6, 0, 0)));
+		Put(player, 5.5f); // into a guard that is not striking
 		Assert.Equal(60, player.currentHealth);
-		Engine.Run(2f);
-		Swing(enemy);
+		Put(player, 3);
+		Engine.Run(1f); // it comes up and its swing lands
 		Assert.Equal(55, player.currentHealth);
-		Swing(enemy);
+		Engine.Run(1.5f); // its next swing, 1 s later, does not
 		Assert.Equal(55, player.currentHealth);
-		Engine.Run(1.5f);
 		player.currentHealth = 6;
-		Swing(enemy);
+		Engine.Run(0.5f);
 		Assert.Equal(1, player.currentHealth);
-		Engine.Run(1.5f);
 		player.currentHealth = 5;
-		Swing(enemy);
+		Engine.Run(2f);
 		Assert.True(player.isDied);
 	}
 
@@ -310,7 +301,9 @@ public class PlayerTests : GameTest
 		Put(player, 2.5f);
 		Engine.Run(3f);
 		Assert.True(enemy.isEnemyHittingToPlayer() && anim.GetBool("isWeaponHit"));
+		Assert.Equal(80 - 2 * 12, player.currentHealth);
 		Put(player, -30);
+		Engine.Run(1.5f); // its own blows share the cooldown
 
 		GameObject feet = Trigger("Feet", null, 20, 0);
 		feet.tag = "PlayerFeetHand";
@@ -361,9 +354,9 @@ public class PlayerTests : GameTest
 		Assert.True(freed.isAlwaysTracking && GameObject.Find("PrisonUnlockSound").GetComponent<AudioSource>().isPlaying);
 		Put(player, 0, 10);
 		Engine.Run(6f);
-		Assert.True(Vector3.Distance(freed.transform.position, player.transform.position) < 0.1f);
+		Assert.True(Vector3.Distance(freed.transform.position, player.transform.position) <= 1.2f);
 		Assert.Contains(freed.transform, enemy.patrolWayPoints);
-		Trigger("BoomParticles", null, 0, 10);
+		Trigger("BoomParticles", null, freed.transform.position.x, freed.transform.position.z);
 		Engine.Step();
 		Assert.True(freed.isDied);
 		Assert.Equal(0.5f, Time.timeScale);

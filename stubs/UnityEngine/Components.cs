@@ -81,7 +81,7 @@ namespace UnityEngine
 
 	public enum NavMeshPathStatus { PathComplete }
 
-	/// <summary>Moves its transform straight toward the destination at speed.</summary>
+	/// <summary>Moves its transform straight toward the destination at speed, until it is within stoppingDistance.</summary>
 	public class NavMeshAgent : Behaviour
 	{
 		bool hasDestination, stopped;
@@ -113,7 +113,7 @@ namespace UnityEngine
 
 		internal void Step(float dt)
 		{
-			if (!hasDestination || stopped) return;
+			if (!hasDestination || stopped || remainingDistance <= stoppingDistance) return;
 			Vector3 d = Flat(target) - Flat(transform.position);
 			float left = d.magnitude, step = speed * dt;
 			Vector3 pos = transform.position;
