@@ -27,7 +27,12 @@ public static class Program
 			if (command == "quit") break;
 			if (command == "tap")
 			{
-				if (!Engine.Tap(arg)) Console.WriteLine("no button \"" + arg + "\" to tap here");
+				if (!Engine.Tap(arg))
+				{
+					GameObject target = GameObject.Find(arg);
+					bool there = target != null && target.GetComponent<UnityEngine.UI.Button>() != null;
+					Console.WriteLine(there ? "\"" + arg + "\" can't be tapped now" : "no button \"" + arg + "\" to tap here");
+				}
 				Engine.Step();
 			}
 			else if (command == "key")
@@ -50,13 +55,14 @@ public static class Program
 
 	static readonly Dictionary<GameObject, string> shown = new Dictionary<GameObject, string>();
 
-	/// <summary>Prints what a player would see change on screen: dialogs opened or closed, and new texts.</summary>
+	/// <summary>Prints what a player would see change on screen: dialogs and screens opened or closed, and new texts.</summary>
 	static void Show()
 	{
 		foreach (GameObject go in Engine.Objects)
 		{
 			string now = null;
-			if (go.GetComponent<DialogAnimation>() != null) now = go.activeSelf ? "shown" : "hidden";
+			if (go.GetComponent<DialogAnimation>() != null || Array.IndexOf(Scenes.Screens, go.name) >= 0)
+				now = go.activeInHierarchy ? "shown" : "hidden";
 			UnityEngine.UI.Text text = go.GetComponent<UnityEngine.UI.Text>();
 			if (text != null && text.text != "") now = text.text;
 			string before;

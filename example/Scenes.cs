@@ -10,14 +10,16 @@ using UnityEngine.UI;
 /// </summary>
 public static class Scenes
 {
-	public static readonly string[] Names = { "PlugIn", "MainMenu", "LevelSelection", "GamePlay" };
+	public static readonly string[] Names = { "PlugIn", "MainMenu", "LevelSelection", "GamePlay", "GamePlay 1" };
+	/// <summary>The screens that taps open and close, besides the dialogs.</summary>
+	public static readonly string[] Screens = { "Panel", "Episodes", "Levels", "UnlockAll", "Store" };
 
 	public static void Build(string scene)
 	{
 		if (scene == "PlugIn") PlugIn();
 		else if (scene == "MainMenu") MainMenu();
 		else if (scene == "LevelSelection") LevelSelection();
-		else if (scene == "GamePlay") GamePlay();
+		else if (scene == "GamePlay" || scene == "GamePlay 1") GamePlay();
 		else Debug.Log("Scene \"" + scene + "\" is not built by this host: it loads empty");
 	}
 

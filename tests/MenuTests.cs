@@ -130,9 +130,11 @@ public class MenuTests : GameTest
 		Assert.True(Constants.Free_Play_Mode && GameObject.Find("MM").GetComponent<AudioSource>().mute);
 		LevelSelection();
 		Assert.False(GameObject.Find("MM").GetComponent<AudioSource>().mute);
+		Engine.SceneBuilder = Scenes.Build;
 		Tap("Market");
 		Assert.Equal("GamePlay 1", Application.loadedLevelName);
 		Assert.True(Constants.Market_Mode && GameObject.Find("MM").GetComponent<AudioSource>().mute);
+		Assert.True(Shown("MarketLevel(Clone)"));
 	}
 
 	[Fact]

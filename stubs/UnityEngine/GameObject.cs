@@ -33,7 +33,7 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public Transform transform { get { return transformValue; } }
 		public bool activeSelf { get { return activeSelfValue; } }
-		internal bool activeInHierarchy
+		public bool activeInHierarchy
 		{
 			get { return activeSelfValue && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
