@@ -396,7 +396,7 @@ public class EnemyAI : MonoBehaviour
             hittingDelayTime = 0.0f;
             // getEnemyHit reports whether the player died. On a death the enemy stops striking and
             // walks back to its post.
-            isPlayerDied = other.GetComponent<PlayerController>().getEnemyHit(currentWeaponHit);	
+            isPlayerDied = other.GetComponent<PlayerController>() != null ? other.GetComponent<PlayerController>().getEnemyHit(currentWeaponHit) : other.GetComponent<PlayerController1>().getEnemyHit(currentWeaponHit);	
             if(isPlayerDied)
             {
                 mAnimator.SetBool("isWeaponHit",false);
