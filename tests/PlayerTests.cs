@@ -246,10 +246,9 @@ public class PlayerTests : GameTest
 		Assert.True(player.weapons[3].gameObject.activeSelf);
 	}
 
-	[Fact]
-	public void P7_PlayerController1MovesFightsAndCompletesWithWeaponFive()
+	/// <summary>A level whose player is a PlayerController1, with a guard at x 10 and target1 ahead, not yet in play.</summary>
+	PlayerController1 Hero()
 	{
-		Constants.currentLevel = 5;
 		PlayerController1 pc = null;
 		Level(l =>
 		{
@@ -264,6 +263,14 @@ public class PlayerTests : GameTest
 			Trigger("target1", l, 0, 30).tag = "target1";
 			Scenes.Enemy(l, new Vector3(10, 0, 0));
 		}, playing: false, target: false);
+		return pc;
+	}
+
+	[Fact]
+	public void P7_PlayerController1MovesFightsIsStruckAndDiesWithWeaponFive()
+	{
+		Constants.currentLevel = 5;
+		PlayerController1 pc = Hero();
 		Assert.Equal(90, pc.currentHealth);
 		Assert.Equal(5, Constants.currentWeapon);
 		Assert.True(pc.weapons[5].gameObject.activeSelf);
@@ -276,6 +283,21 @@ public class PlayerTests : GameTest
 		EnemyAI enemy = Enemy();
 		Put(enemy, 0.5f, 10);
 		Assert.Equal(0.75f, Bar(enemy), 3);
+		Constants.Level_Playing_State = true;
+		Put(enemy, 2, 10);
+		Engine.Run(1f); // the guard strikes back
+		Assert.Equal(90 - 19, pc.currentHealth);
+		pc.currentHealth = 10;
+		Engine.Run(2f);
+		Assert.True(pc.isDied);
+		Engine.Run(6.1f);
+		Assert.True(Constants.Level_Failed_State);
+	}
+
+	[Fact]
+	public void P7_PlayerController1CompletesAtItsTarget()
+	{
+		PlayerController1 pc = Hero();
 		Put(pc, 0, 30);
 		Engine.Run(6.1f);
 		Assert.True(Constants.Level_Completed_State);
