@@ -113,9 +113,10 @@ namespace UnityEngine
 
 		internal void Step(float dt)
 		{
-			if (!hasDestination || stopped || remainingDistance <= stoppingDistance) return;
+			if (!hasDestination || stopped) return;
 			Vector3 d = Flat(target) - Flat(transform.position);
 			float left = d.magnitude, step = speed * dt;
+			if (left <= stoppingDistance) return;
 			Vector3 pos = transform.position;
 			if (left <= step) { transform.position = new Vector3(target.x, pos.y, target.z); return; }
 			Vector3 move = d.normalized * step;
