@@ -20,6 +20,7 @@ public class AudioScript : MonoBehaviour {
 	public AudioClip smallAttackClip;
 	public AudioClip runClip;
 	public AudioClip waterSplashClip;
+	public AudioClip crashClip;
 	public AudioClip HorseDeathClip;
 	public AudioClip ZebraDeathClip;
 	public AudioClip ElephantClip;
@@ -80,6 +81,7 @@ public class AudioScript : MonoBehaviour {
 		smallAttackSource=getAudioSource(smallAttackClip,false, false, 1.0f);
 		runSource=getAudioSource(runClip,false, false, 0.1f);
 		waterSplashSource=getAudioSource(waterSplashClip,false, false, 1.0f);
+		crashSource=getAudioSource(crashClip,false, false, 1.0f);
 		
 		HowlingSource = getAudioSource(HowlingClip,false, false, 1.0f);
 		ElephantSource = getAudioSource(ElephantClip,false, false, 1.0f);

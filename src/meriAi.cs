@@ -28,13 +28,15 @@ public class meriAi : MonoBehaviour
 	
 	private void Start()
 	{
-		// With an empty Positions array this index throws before the size check below.
-		nav.SetDestination(Positions[counter].position);
-		counter++;
+		// With no waypoints it stands idle and stops patrolling.
 		if (size < 1)
 		{
 			anim.SetBool("isWalk", false);
+			enabled = false;
+			return;
 		}
+		nav.SetDestination(Positions[counter].position);
+		counter++;
 	}
 	
 	private void Update()

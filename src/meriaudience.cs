@@ -27,12 +27,15 @@ public class meriaudience : MonoBehaviour
 	
 	private void Start()
 	{
-		nav.SetDestination(Positions[counter].position);
-		counter++;
+		// With no waypoints it stands idle and stops patrolling.
 		if (size < 1)
 		{
 			anim.SetBool("isWalk", false);
+			enabled = false;
+			return;
 		}
+		nav.SetDestination(Positions[counter].position);
+		counter++;
 	}
 	
 	private void Update()

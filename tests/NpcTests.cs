@@ -71,6 +71,25 @@ public class NpcTests : GameTest
 	}
 
 	[Fact]
+	public void N1_N2_WithoutWaypointsTheyStandIdle()
+	{
+		EnemyAI guard = null;
+		meriaudience walker = null;
+		Load("GamePlay", () =>
+		{
+			Player(-20);
+			guard = Guard(Scenes.Obj("Guards"), Vector3.zero);
+			guard.GetComponent<meriAi>().Positions = new Transform[0];
+			walker = Scenes.Obj("Walker", null, typeof(NavMeshAgent), typeof(Animator), typeof(Collider)).AddComponent<meriaudience>();
+			walker.Positions = new Transform[0];
+		});
+		Engine.Run(1f);
+		Assert.False(guard.GetComponent<Animator>().GetBool("isWalk") || walker.GetComponent<Animator>().GetBool("isWalk"));
+		Put(GameObject.Find("Player"), guard.transform.position);
+		Assert.True(guard.enabled);
+	}
+
+	[Fact]
 	public void N3_CashierTurnsHostileNearOrOnTouch()
 	{
 		EnemyAI cashier = null;
@@ -203,6 +222,8 @@ public class NpcTests : GameTest
 		audio.playMusic(-2);
 		Assert.False(music.isPlaying);
 		audio.playMusic(7);
+		audio.playMusic(9);
+		Assert.True(Field<AudioSource>(audio, "crashSource").isPlaying);
 		audio.playButtonClickSound();
 		Assert.True(Field<AudioSource>(audio, "buttonClickSource").isPlaying);
 
