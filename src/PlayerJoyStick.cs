@@ -138,9 +138,9 @@ public class PlayerJoyStick : MonoBehaviour
 			
 			if(isJoyStickTouched==true)
 			{
-				// Tracking continues only while the first touch stays in the left quarter of the
-				// screen; otherwise the stick recentres and goes idle.
-				if (Input.touchCount > 0&&Input.GetTouch(0).position.x< Screen.width/4)
+				// Tracking continues only while the tracked touch is still down and stays in the left
+				// quarter of the screen; otherwise the stick recentres and goes idle.
+				if (Input.touchCount > touchToWatch&&Input.GetTouch(touchToWatch).position.x< Screen.width/4)
 				{
 					joyTrans.position=moveJoyStick();
 					moveHorseWithRotation();

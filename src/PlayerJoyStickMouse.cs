@@ -134,16 +134,16 @@ public class PlayerJoyStickMouse : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Key presses only raise flags; the coroutines start below, one per flag per frame.
+	/// Key presses only raise flags; the coroutines start below, one per press.
 	/// </summary>
 	private void Update()
 	{
-		if (Input.GetKey("space"))
+		if (Input.GetKeyDown("space"))
 		{
 			isJumping_call_anim();
 		}
 		
-		if (Input.GetKey("d"))
+		if (Input.GetKeyDown("d"))
 		{
 			isAttacking_call_anim();
 		}

@@ -80,6 +80,18 @@ public class JoystickTests : GameTest
 		Assert.False(stick.isJoyStickTouched);
 		Assert.Equal(0.1f, knob.position.x, 4);
 
+		// The grabbing finger steers while another rests on the right; when that one lifts, the knob lets go and is grabbed again.
+		Engine.Touches[0] = Finger(600, 300);
+		Engine.Touches.Add(Finger(130, 72, 1));
+		Engine.Step();
+		Assert.True(stick.isJoyStickTouched);
+		Assert.Equal(0.15f, knob.position.x, 4);
+		Engine.Touches.RemoveAt(0);
+		Engine.Step();
+		Assert.False(stick.isJoyStickTouched);
+		Engine.Step();
+		Assert.True(stick.isJoyStickTouched);
+
 		// Only the grabbing finger releases the mouse stick's knob.
 		PlayerJoyStickMouse mouse = Stick<PlayerJoyStickMouse>();
 		Engine.Touches.Clear();
@@ -115,9 +127,9 @@ public class JoystickTests : GameTest
 
 		Engine.KeysHeld.Add("space");
 		Engine.Step();
-		Engine.KeysHeld.Clear();
 		Assert.Equal("Jump", Clip);
-		Engine.Run(0.5f);
+		Engine.Run(0.7f); // a held key jumps once
+		Engine.KeysHeld.Clear();
 		Assert.Equal(0.67f, player.position.y, 3);
 		Engine.Run(1f);
 		Engine.KeysHeld.Add("d");

@@ -44,6 +44,7 @@ namespace UnityEngine
 		// Host-set input.
 		internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 		public static readonly HashSet<string> KeysHeld = new HashSet<string>();
+		internal static readonly HashSet<string> keysHeldBefore = new HashSet<string>();
 		public static readonly Dictionary<string, float> Axes = new Dictionary<string, float>();
 		public static readonly List<Touch> Touches = new List<Touch>();
 		public static Vector3 MousePosition;
@@ -64,7 +65,7 @@ namespace UnityEngine
 			building = false; pendingLevel = null;
 			time = realTime = 0; timeScale = 1f; Frame = 0;
 			Log.Clear(); Errors.Clear(); SceneBuilder = null; SceneNames = new List<string>(); SceneLoaded = null;
-			LastUrl = null; keysDown.Clear(); KeysHeld.Clear(); Axes.Clear(); Touches.Clear();
+			LastUrl = null; keysDown.Clear(); KeysHeld.Clear(); keysHeldBefore.Clear(); Axes.Clear(); Touches.Clear();
 			MousePosition = Vector3.zero; mouseDown = mouseUp = false; guiClicks.Clear(); guiClicksNow.Clear(); GuiTexts.Clear();
 			ScreenWidth = 800; ScreenHeight = 480; Platform = RuntimePlatform.Android; Reachability = NetworkReachability.NotReachable;
 			Random.rng = new System.Random(seed);
@@ -147,7 +148,7 @@ namespace UnityEngine
 			time += FrameTime * timeScale;
 			realTime += FrameTime;
 			Frame++;
-			keysDown.Clear(); mouseDown = mouseUp = false;
+			keysDown.Clear(); mouseDown = mouseUp = false; keysHeldBefore.Clear(); keysHeldBefore.UnionWith(KeysHeld);
 		}
 
 		static bool Guard(Func<bool> f)

@@ -27,6 +27,8 @@ namespace UnityEngine
 	{
 		public static bool GetKeyDown(KeyCode key) { return Engine.keysDown.Contains(key); }
 		public static bool GetKey(string name) { return Engine.KeysHeld.Contains(name); }
+		/// <summary>True in the first frame the key is held.</summary>
+		public static bool GetKeyDown(string name) { return Engine.KeysHeld.Contains(name) && !Engine.keysHeldBefore.Contains(name); }
 		public static int touchCount { get { return Engine.Touches.Count; } }
 		public static Touch GetTouch(int index) { return Engine.Touches[index]; }
 		public static Vector3 mousePosition { get { return Engine.MousePosition; } }
