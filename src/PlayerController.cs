@@ -105,9 +105,9 @@ public class PlayerController : MonoBehaviour {
 			isWeaponAvailable =true;
 			weapons[Constants.currentWeapon].gameObject.SetActive(true);
 			if( Constants.currentWeapon <= 5) {
-				weapons[Constants.currentWeapon].gameObject.renderer.materials[0] = GameObject.Find("HUD").GetComponent<GamePlay_Script>().CashWeapon;
+				weapons[Constants.currentWeapon].gameObject.renderer.material = GameObject.Find("HUD").GetComponent<GamePlay_Script>().CashWeapon;
 			}else {
-				weapons[Constants.currentWeapon].gameObject.renderer.materials[0] = GameObject.Find("HUD").GetComponent<GamePlay_Script>().CoinsWeapon;
+				weapons[Constants.currentWeapon].gameObject.renderer.material = GameObject.Find("HUD").GetComponent<GamePlay_Script>().CoinsWeapon;
 			}
 		}
 		currentWeaponPower = Constants.playerWeaponPower[Constants.currentWeapon];
@@ -175,9 +175,9 @@ public class PlayerController : MonoBehaviour {
 			isWeaponAvailable =true;
 			weapons[Constants.currentWeapon].gameObject.SetActive(true);
 			if( Constants.currentWeapon <= 5) {
-				weapons[Constants.currentWeapon].gameObject.renderer.materials[0] = GameObject.Find("HUD").GetComponent<GamePlay_Script>().CashWeapon;
+				weapons[Constants.currentWeapon].gameObject.renderer.material = GameObject.Find("HUD").GetComponent<GamePlay_Script>().CashWeapon;
 			}else {
-				weapons[Constants.currentWeapon].gameObject.renderer.materials[0] = GameObject.Find("HUD").GetComponent<GamePlay_Script>().CoinsWeapon;
+				weapons[Constants.currentWeapon].gameObject.renderer.material = GameObject.Find("HUD").GetComponent<GamePlay_Script>().CoinsWeapon;
 			}
 		}
 
@@ -190,13 +190,13 @@ public class PlayerController : MonoBehaviour {
 		if(y < 0) {
 			y *= -1;
 		}
-		// Both branches send |y| - 0.05 to the animator, so only forward/back input drives
-		// "Speed". Full stick gives 0.95, and a centred stick gives -0.05.
+		// Strong sideways input sends |x| - 0.05 to the animator, else |y| - 0.05. Full stick gives
+		// 0.95, and a centred stick gives -0.05.
 		if(x > 0.5 || x < -0.5) {
 			if(x<0) {
 				x *= -1;
 			}
-			animator.SetFloat ("Speed",y-0.05f);
+			animator.SetFloat ("Speed",x-0.05f);
 		}else{
 			animator.SetFloat ("Speed", y-0.05f);
 		}
@@ -496,6 +496,9 @@ public class PlayerController : MonoBehaviour {
 	}
 
 	public  bool getEnemyHit(int pWeaponPower) {
+		if(isDied) {
+			return false;
+		}
 		GotHit();
 		GameObject.Find("WeaponHitSound").GetComponent<AudioSource>().Play();
 		// Health must stay above zero to survive. At 30 health, a hit of 30 is fatal, while a hit

@@ -107,11 +107,11 @@ public class PlayerController1 : MonoBehaviour {
 			// Indices up to 5 get the cash material and higher ones the coins material; the HUD
 			// object must carry a GamePlay_Script.
 			if(Constants.currentWeapon<=5){
-				weapons[Constants.currentWeapon].gameObject.renderer.materials[0] =
+				weapons[Constants.currentWeapon].gameObject.renderer.material =
 				GameObject.Find("HUD").GetComponent<GamePlay_Script>().CashWeapon;
 			}
 			else{
-				weapons[Constants.currentWeapon].gameObject.renderer.materials[0] = 
+				weapons[Constants.currentWeapon].gameObject.renderer.material = 
 				GameObject.Find("HUD").GetComponent<GamePlay_Script>().CoinsWeapon;
 			}
 		}
@@ -194,6 +194,15 @@ public class PlayerController1 : MonoBehaviour {
             return;
         }
 
+		if(Constants.Level_Completed_State){
+			return;
+		}
+		
+		if(isDied){
+			arrowIndicator.renderer.enabled = false;
+			return;
+		}
+
         float horizontal = CnInputManager.GetAxis("Horizontal");
         float vertical = CnInputManager.GetAxis("Vertical");
 
@@ -204,14 +213,14 @@ public class PlayerController1 : MonoBehaviour {
             vertical *= -1;
         }
 
-        // Both branches set the same value; the flipped horizontal sign is never used.
+        // Strong sideways input drives "Speed" with its folded value, so moving sideways walks too.
         if (horizontal > 0.5 || horizontal < -.5)
         {
             if (horizontal < 0)
             {
                 horizontal *= -1;
             }
-            animator.SetFloat("Speed", vertical);
+            animator.SetFloat("Speed", horizontal);
         } else
         {
             animator.SetFloat("Speed", vertical);
@@ -237,19 +246,8 @@ public class PlayerController1 : MonoBehaviour {
             _transform.forward = moveVelocity;
         }
 
-        // Movement runs before the completed and died checks below, so the stick still moves the
-        // body after the level ends or the player dies.
         _characterController.Move(moveVelocity * Time.deltaTime * WalkingSpeed*2);
 		_rigidbody.AddForce(moveVelocity * Time.deltaTime * WalkingSpeed);
-		
-		if(Constants.Level_Completed_State){
-			return;
-		}
-		
-		if(isDied){
-			arrowIndicator.renderer.enabled = false;
-			return;
-		}
 		
 		// Fires once: the flag is cleared before the end sequence so later frames do not start
 		// more coroutines.
@@ -497,6 +495,9 @@ public class PlayerController1 : MonoBehaviour {
 	}
 	
 	public bool getEnemyHit(int pWeaponPower){
+		if(isDied){
+			return false;
+		}
 		GotHit();
 		GameObject.Find("WeaponHitSound").GetComponent<AudioSource>().Play();
 		// Damage that leaves health at 0 or below is fatal; health is clamped to 0 and every

@@ -57,6 +57,7 @@ public class PlayerTests : GameTest
 		Engine.Axes["Vertical"] = 0; Engine.Axes["Horizontal"] = -1;
 		Engine.Step();
 		Assert.Equal(270f, player.transform.eulerAngles.y, 1);
+		Assert.Equal(0.95f, Anim.GetFloat("Speed"), 3);
 		Vector3 at = player.transform.position;
 		Engine.Axes["Horizontal"] = 0.3f;
 		Engine.Run(0.5f);
@@ -244,6 +245,7 @@ public class PlayerTests : GameTest
 		Constants.currentWeapon = 3;
 		Engine.Step();
 		Assert.True(player.weapons[3].gameObject.activeSelf);
+		Assert.Equal("CashWeapon", player.weapons[3].GetComponent<Renderer>().material.name);
 	}
 
 	/// <summary>A level whose player is a PlayerController1, with a guard at x 10 and target1 ahead, not yet in play.</summary>
@@ -274,6 +276,7 @@ public class PlayerTests : GameTest
 		Assert.Equal(90, pc.currentHealth);
 		Assert.Equal(5, Constants.currentWeapon);
 		Assert.True(pc.weapons[5].gameObject.activeSelf);
+		Assert.Equal("CashWeapon", pc.weapons[5].GetComponent<Renderer>().material.name);
 		Engine.Axes["Vertical"] = 1;
 		Engine.Run(0.5f);
 		Assert.Equal(10f, pc.transform.position.z, 3);
@@ -290,17 +293,27 @@ public class PlayerTests : GameTest
 		pc.currentHealth = 10;
 		Engine.Run(2f);
 		Assert.True(pc.isDied);
-		Engine.Run(6.1f);
+		Vector3 at = pc.transform.position;
+		Engine.Axes["Vertical"] = 1;
+		Engine.Run(1f);
+		Assert.Equal(at, pc.transform.position);
+		Engine.Run(5.1f);
 		Assert.True(Constants.Level_Failed_State);
 	}
 
 	[Fact]
-	public void P7_PlayerController1CompletesAtItsTarget()
+	public void P7_PlayerController1WalksSidewaysAndCompletesAtItsTarget()
 	{
 		PlayerController1 pc = Hero();
+		Engine.Axes["Horizontal"] = -1;
+		Engine.Step();
+		Assert.Equal(1f, pc.GetComponent<Animator>().GetFloat("Speed"));
 		Put(pc, 0, 30);
 		Engine.Run(6.1f);
 		Assert.True(Constants.Level_Completed_State);
+		Vector3 at = pc.transform.position;
+		Engine.Run(0.5f);
+		Assert.Equal(at, pc.transform.position);
 	}
 
 	[Fact]
