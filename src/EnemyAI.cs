@@ -404,7 +404,7 @@ public class EnemyAI : MonoBehaviour
                 isStartHitting=false;
             }
         }
-        else if(	!isSubPlayer &&	other.tag == "SubPlayer" && isStartHitting && mAnimator.GetCurrentAnimatorStateInfo(0).IsName("WeaponHit") && hittingDelayTime > 1.5f)
+        else if(	!isSubPlayer &&	other.tag == "SubPlayer" && isStartHitting && mAnimator.GetCurrentAnimatorStateInfo(0).IsName("WeaponHit") && hittingDelayTime > 1.5f && !other.GetComponent<EnemyAI>().isDied)
         {
             hittingDelayTime = 0.0f;
             other.GetComponent<EnemyAI>().getPlayerHit(currentWeaponHit);

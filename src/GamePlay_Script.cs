@@ -38,6 +38,9 @@ public class GamePlay_Script : MonoBehaviour {
 
 	private bool displayAdsOnce;
 
+	/** the level this scene was started at, to replay it on restart. */
+	private int playedLevel;
+
     private int random_loading_number;
 
     private int length_loading_game_object;
@@ -95,6 +98,7 @@ public class GamePlay_Script : MonoBehaviour {
 			Constants.currentWeapon = 5;
 		}
 
+        playedLevel = Constants.currentLevel;
         loading_screen.SetActive(true);
 
         Resources.UnloadUnusedAssets();
@@ -309,11 +313,11 @@ public class GamePlay_Script : MonoBehaviour {
      */
     public void restart_game_play()
     {
-        // level_complete_dailoug already increased currentLevel, so restarting after a win steps
-        // back to replay the same level.
+        // level_complete_dailoug may already have increased currentLevel, so restarting after a
+        // win goes back to the level that was played.
         if (Constants.Level_Completed_State)
         {
-            Constants.currentLevel--;
+            Constants.currentLevel = playedLevel;
         }
 
         Constants.Level_Playing_State = false;
@@ -395,6 +399,7 @@ public class GamePlay_Script : MonoBehaviour {
                 if (Constants.enemyDiedCouter > PlayerPrefs.GetInt("BestScoreInFreeMode", 0))
                 {
                     PlayerPrefs.SetInt("BestScoreInFreeMode", Constants.enemyDiedCouter);
+                    GooglePlayCenterWrapper.SubmitScore(GooglePlayCenterWrapper.leaderboard_kill_board, PlayerPrefs.GetInt("BestScoreInFreeMode", 0));
                 }
             }
             else

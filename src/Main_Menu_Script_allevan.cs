@@ -184,7 +184,7 @@ public class Main_Menu_Script_allevan : MonoBehaviour,IinAppPurchaseEvents
 		#endif
 	}
 
-	private void onApplicationPause(bool isPaused)
+	private void OnApplicationPause(bool isPaused)
 	{
 		#if UNITY_ANDROID && !LITE_VERSION
 		SelteMex.TenlogixAds.onApplicationPause(isPaused);

@@ -144,7 +144,8 @@ public class GamePlayTests : GameTest
 		Engine.Step();
 		Assert.False(Shown("FailDialog"));
 
-		// The unlock record only rises; the last level stays selected; experience carries over, clamped at the top.
+		// The unlock record only rises; the last level stays selected, and a restart replays it; experience carries
+		// over, clamped at the top.
 		PlayerPrefs.SetInt("unlockLevelPrison", 5);
 		PlayerPrefs.SetInt("AlreadyRated", 0);
 		Constants.Market_Mode = false; Constants.arbazcomplete = false; Constants.Prison_Mode = true;
@@ -161,6 +162,8 @@ public class GamePlayTests : GameTest
 		Assert.Equal(9, PlayerPrefs.GetInt("unlockLevelPrison"));
 		Assert.Equal((10, 5), (Constants.ExprienceLevel, Constants.Exprience));
 		Assert.Equal(0, PlayerPrefs.GetInt("AlreadyRated"));
+		Tap("CompleteRestart");
+		Assert.Equal(9, Constants.currentLevel);
 	}
 
 	[Fact]
