@@ -23,7 +23,7 @@ public class GamePlayTests : GameTest
 	bool ButtonsShown { get { return hud.GP_Buttons.All(b => b.activeSelf); } }
 
 	[Fact]
-	public void G1_MarketScenesSetModeLevelWeaponThenObjectiveShowsMission()
+	public void MarketScenesSetModeLevelWeaponThenObjectiveShowsMission()
 	{
 		var expected = new[] { ("GamePlay 3", 1, 0), ("GamePlay 4", 2, 0), ("GamePlay 5", 3, 1), ("GamePlay 6", 4, 4), ("GamePlay 7", 5, 4), ("GamePlay 8", 6, 5), ("FightMode", 0, 3) };
 		foreach (var (scene, level, weapon) in expected)
@@ -41,7 +41,7 @@ public class GamePlayTests : GameTest
 	}
 
 	[Fact]
-	public void G2_ClosingTheObjectiveStartsPlay()
+	public void ClosingTheObjectiveStartsPlay()
 	{
 		GamePlay();
 		Engine.Run(5.1f);
@@ -55,7 +55,7 @@ public class GamePlayTests : GameTest
 	}
 
 	[Fact]
-	public void G2_FightModeOpensTheTutorialBeforePlay()
+	public void FightModeOpensTheTutorialBeforePlay()
 	{
 		GamePlay("FightMode");
 		Engine.Run(5.1f);
@@ -70,7 +70,7 @@ public class GamePlayTests : GameTest
 	}
 
 	[Fact]
-	public void G3_PauseAndResumeByButtonAndEscape()
+	public void PauseAndResumeByButtonAndEscape()
 	{
 		GamePlay();
 		Play();
@@ -89,7 +89,7 @@ public class GamePlayTests : GameTest
 	}
 
 	[Fact]
-	public void G4_FreePlayFailurePaysKillsKeepsBestAndSubmitsIt()
+	public void FreePlayFailurePaysKillsKeepsBestAndSubmitsIt()
 	{
 		Constants.Free_Play_Mode = true;
 		GamePlay();
@@ -107,7 +107,7 @@ public class GamePlayTests : GameTest
 	}
 
 	[Fact]
-	public void G5_CompletionPaysUnlocksAddsExperienceAndAsksForARating()
+	public void CompletionPaysUnlocksAddsExperienceAndAsksForARating()
 	{
 		Constants.Police_Mode = true;
 		Constants.currentLevel = 2;
@@ -126,7 +126,7 @@ public class GamePlayTests : GameTest
 	}
 
 	[Fact]
-	public void G4_G5_EndOfLevelRules()
+	public void EndOfLevelRules()
 	{
 		// Fail and complete are exclusive, once per level; market completion needs the objective.
 		Constants.Market_Mode = true;
@@ -167,7 +167,7 @@ public class GamePlayTests : GameTest
 	}
 
 	[Fact]
-	public void G6_AfterALevelRestartHomeNextAndDialogs()
+	public void AfterALevelRestartHomeNextAndDialogs()
 	{
 		Constants.Police_Mode = true;
 		Constants.currentLevel = 2;
@@ -206,7 +206,7 @@ public class GamePlayTests : GameTest
 	}
 
 	[Fact]
-	public void G7_OneAdPerLevelRotatingOverFiveSlots()
+	public void OneAdPerLevelRotatingOverFiveSlots()
 	{
 		var slots = new[] { "interstitial AppLovinTag", "App Tellador admob", "interstitial GamePlay1", "App Tellador admob add", "interstitial GamePlay3" };
 		for (int i = 0; i < 6; i++)
@@ -223,7 +223,7 @@ public class GamePlayTests : GameTest
 	}
 
 	[Fact]
-	public void G8_ZoomAndZoomOutMoveTheCameraStepByStep()
+	public void ZoomAndZoomOutMoveTheCameraStepByStep()
 	{
 		GamePlay(level: false);
 		hud.hide_and_show_all_game_play_buttons(true);
@@ -253,7 +253,7 @@ public class GamePlayTests : GameTest
 	}
 
 	[Fact]
-	public void G9_LevelLoaderPlacesTheModesPrefab()
+	public void LevelLoaderPlacesTheModesPrefab()
 	{
 		Constants.Free_Play_Mode = true;
 		GamePlay();
@@ -297,7 +297,7 @@ public class GamePlayTests : GameTest
 	static void MoveTo(GameObject thief, float x) { thief.transform.position = new Vector3(x, 0, 0); Engine.Step(); }
 
 	[Fact]
-	public void G10_MarketObjectiveStepsEndInCompletion()
+	public void MarketObjectiveStepsEndInCompletion()
 	{
 		destiny d;
 		GameObject thief = Objective("GamePlay 3", out d);
@@ -316,7 +316,7 @@ public class GamePlayTests : GameTest
 	}
 
 	[Fact]
-	public void G10_AlarmDoorAndCashierObjectives()
+	public void AlarmDoorAndCashierObjectives()
 	{
 		destiny d;
 		GameObject thief = Objective("GamePlay 8", out d);
@@ -353,7 +353,7 @@ public class GamePlayTests : GameTest
 	}
 
 	[Fact]
-	public void G11_HighScoreShowsSavedAndReplacesItWhenBeaten()
+	public void HighScoreShowsSavedAndReplacesItWhenBeaten()
 	{
 		PlayerPrefs.SetInt("HighScore", 250);
 		Load("GamePlay", () => Add<highscore>(Scenes.Obj("Score")).score = Scenes.Text("ScoreText"));
@@ -368,7 +368,7 @@ public class GamePlayTests : GameTest
 	}
 
 	[Fact]
-	public void G12_DialogsSlideInAndSlideOutThenHide()
+	public void DialogsSlideInAndSlideOutThenHide()
 	{
 		GamePlay(level: false);
 		Vector3 centre = new Vector3(400, 240, 0);
@@ -386,7 +386,7 @@ public class GamePlayTests : GameTest
 	}
 
 	[Fact]
-	public void G13_MissionTextByModeAndLevelFreePlayFirst()
+	public void MissionTextByModeAndLevelFreePlayFirst()
 	{
 		Assert.StartsWith("Go Find the security Plan.", Constants.getMissionText());
 		Constants.currentLevel = 3;

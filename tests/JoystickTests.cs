@@ -33,7 +33,7 @@ public class JoystickTests : GameTest
 	string Clip { get { return player.GetComponent<Animation>().playing; } }
 
 	[Fact]
-	public void J1_TouchGrabsTheKnobDragsTheHorseAndReleaseIdles()
+	public void TouchGrabsTheKnobDragsThePlayerAndReleaseIdles()
 	{
 		PlayerJoyStick stick = Stick<PlayerJoyStick>();
 		Engine.Touches.Add(Finger(130, 72));
@@ -66,7 +66,7 @@ public class JoystickTests : GameTest
 	}
 
 	[Fact]
-	public void J1_J2_KnobRules()
+	public void JoystickKnobRules()
 	{
 		// The knob never passes maxJoyDelta; steering only in the left quarter of the screen.
 		PlayerJoyStick stick = Stick<PlayerJoyStick>();
@@ -108,7 +108,7 @@ public class JoystickTests : GameTest
 	}
 
 	[Fact]
-	public void J2_MouseGrabsTheKnobSpaceJumpsDAttacks()
+	public void MouseGrabsTheKnobSpaceJumpsDAttacks()
 	{
 		Engine.Platform = RuntimePlatform.WindowsEditor;
 		PlayerJoyStickMouse stick = Stick<PlayerJoyStickMouse>();
@@ -143,7 +143,7 @@ public class JoystickTests : GameTest
 	static readonly Vector3[] Path = { new Vector3(0, 0, 0), new Vector3(10, 0, 0), new Vector3(10, 0, 10) };
 
 	[Fact]
-	public void J3_ArrowKeysMoveAlongThePathLookingAhead()
+	public void ArrowKeysMoveAlongThePathLookingAhead()
 	{
 		GameObject walker = null;
 		Load("Path", () =>
@@ -171,7 +171,7 @@ public class JoystickTests : GameTest
 	}
 
 	[Fact]
-	public void J4_UpArrowStartsThePausedMoveAndHidesTheInfo()
+	public void UpArrowStartsThePausedMoveAndHidesTheInfo()
 	{
 		GameObject mover = null;
 		Load("Path", () =>
@@ -192,7 +192,7 @@ public class JoystickTests : GameTest
 	}
 
 	[Fact]
-	public void J5_PathEventsPrintTurnDetourAndShowATarget()
+	public void PathEventsPrintTurnDetourAndShowATarget()
 	{
 		GameObject guide = null, target = null, flag = null;
 		Load("Path", () =>
@@ -229,7 +229,7 @@ public class JoystickTests : GameTest
 	}
 
 	[Fact]
-	public void J6_SceneButtonsWrapAroundKeepOneInstanceAndShowTheFloor()
+	public void SceneButtonsWrapAroundKeepOneInstanceAndShowTheFloor()
 	{
 		Engine.SceneNames = Enumerable.Range(1, 8).Select(i => "Showcase" + i).ToList();
 		Engine.SceneBuilder = name =>

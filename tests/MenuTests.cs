@@ -8,7 +8,7 @@ using Xunit;
 public class MenuTests : GameTest
 {
 	[Fact]
-	public void M1_SplashKeepsMusicAndOpensMainMenuAfterTwoSeconds()
+	public void SplashKeepsMusicAndOpensMainMenuAfterTwoSeconds()
 	{
 		Time.timeScale = 0;
 		Load("PlugIn", Scenes.PlugIn);
@@ -23,7 +23,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M2_MainMenuButtonsPanelExitAdAndQuit()
+	public void MainMenuButtonsPanelExitAdAndQuit()
 	{
 		Load("MainMenu", () => Scenes.MainMenu());
 		Assert.True(Shown("MenuLoading"));
@@ -55,7 +55,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M2_BackFromALevelShowsAnInterstitialAlternatingPlacements()
+	public void BackFromALevelShowsAnInterstitialAlternatingPlacements()
 	{
 		PlayerPrefs.SetInt("ChartBoastPart", 1);
 		Load("MainMenu", () => Scenes.MainMenu());
@@ -68,7 +68,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M3_RemoveAdsOnlyWhenPaidAndStaysHidden()
+	public void RemoveAdsOnlyWhenPaidAndStaysHidden()
 	{
 		Load("MainMenu", () => Scenes.MainMenu());
 		Tap("RemoveAds");
@@ -87,7 +87,7 @@ public class MenuTests : GameTest
 	static void LevelSelection() { Load("LevelSelection", () => { if (!Shown("MM")) Music(); Scenes.LevelSelection(); }); Engine.Run(1.6f); }
 
 	[Fact]
-	public void M4_EpisodeScreenShowsProgressAndMoney()
+	public void EpisodeScreenShowsProgressAndMoney()
 	{
 		PlayerPrefs.SetInt("ExperienceLevel", 1); PlayerPrefs.SetInt("CurrentExperience", 3);
 		PlayerPrefs.SetInt("unlockLevelPolice", 2); PlayerPrefs.SetInt("CoinInHand", 40); PlayerPrefs.SetInt("BestScoreInFreeMode", 7);
@@ -110,7 +110,7 @@ public class MenuTests : GameTest
 	static string SpriteOf(string level) { return GameObject.Find(level).GetComponent<Image>().sprite.name; }
 
 	[Fact]
-	public void M5_EpisodesOpenTheirGridOrLoadTheirScene()
+	public void EpisodesOpenTheirGridOrLoadTheirScene()
 	{
 		PlayerPrefs.SetInt("unlockLevelPolice", 2);
 		PlayerPrefs.SetInt("unlockLevelPrison", 9);
@@ -138,7 +138,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M6_OnlyAnUnlockedLevelLoads()
+	public void OnlyAnUnlockedLevelLoads()
 	{
 		PlayerPrefs.SetInt("unlockLevelPolice", 1);
 		LevelSelection();
@@ -152,7 +152,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M7_BackClosesStoreThenEpisodeThenGoesToMainMenu()
+	public void BackClosesStoreThenEpisodeThenGoesToMainMenu()
 	{
 		LevelSelection();
 		Tap("Police");
@@ -169,7 +169,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M8_StoreGrantsOnlyPaidPackages()
+	public void StoreGrantsOnlyPaidPackages()
 	{
 		LevelSelection();
 		Tap("Police");
@@ -197,7 +197,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M8_StorePackagesMapToTheirRewards()
+	public void StorePackagesMapToTheirRewards()
 	{
 		LevelSelection();
 		Tap("Prison");
@@ -217,7 +217,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M9_MarketLevelSelectOpensUnlockedLevels()
+	public void MarketLevelSelectOpensUnlockedLevels()
 	{
 		PlayerPrefs.SetInt("unlockLevel", 2);
 		mylevelselection select = null;
@@ -253,7 +253,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M9_MarketLevelSelectFirstLevelIsOpenBackAndChallenge()
+	public void MarketLevelSelectFirstLevelIsOpenBackAndChallenge()
 	{
 		Load("MarketSelect", MarketSelect);
 		Assert.False(Engine.Tap("Market2"));
@@ -272,7 +272,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M10_PrivacyPicksTheFirstSetStoreAndOpensItsLink()
+	public void PrivacyPicksTheFirstSetStoreAndOpensItsLink()
 	{
 		Load("MainMenu", () =>
 		{

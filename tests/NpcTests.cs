@@ -45,7 +45,7 @@ public class NpcTests : GameTest
 	static readonly Vector3[] Loop = { new Vector3(10, 0, 0), new Vector3(10, 0, 10), new Vector3(0, 0, 10), new Vector3(10, 0, 0) };
 
 	[Fact]
-	public void N1_PatrolLoopsUntilTheTouchOrTheAlarm()
+	public void PatrolLoopsUntilTheTouchOrTheAlarm()
 	{
 		EnemyAI guard = null, other = null;
 		Load("GamePlay", () => { Player(-20); GameObject guards = Scenes.Obj("Guards"); guard = Guard(guards, Vector3.zero); other = Guard(guards, new Vector3(0, 0, 40)); });
@@ -61,7 +61,7 @@ public class NpcTests : GameTest
 	static void Put(GameObject go, Vector3 at) { go.transform.position = at; Engine.Step(); }
 
 	[Fact]
-	public void N2_AudienceLoopsAndNeverTurns()
+	public void AudienceLoopsAndNeverTurns()
 	{
 		meriaudience walker = null;
 		Load("GamePlay", () => { Player(-20); walker = Scenes.Obj("Walker", null, typeof(NavMeshAgent), typeof(Animator), typeof(Collider)).AddComponent<meriaudience>(); walker.Positions = Waypoints(); });
@@ -71,7 +71,7 @@ public class NpcTests : GameTest
 	}
 
 	[Fact]
-	public void N1_N2_WithoutWaypointsTheyStandIdle()
+	public void PatrolAndAudienceWithoutWaypointsStandIdle()
 	{
 		EnemyAI guard = null;
 		meriaudience walker = null;
@@ -90,7 +90,7 @@ public class NpcTests : GameTest
 	}
 
 	[Fact]
-	public void N3_CashierTurnsHostileNearOrOnTouch()
+	public void CashierTurnsHostileNearOrOnTouch()
 	{
 		EnemyAI cashier = null;
 		Load("GamePlay", () => { Player(6); cashier = Scenes.Enemy(null, Vector3.zero); cashier.enabled = false; cashier.gameObject.AddComponent<level3cashier>(); });
@@ -101,7 +101,7 @@ public class NpcTests : GameTest
 	}
 
 	[Fact]
-	public void N4_RunningTooLongSoundsTheAlarmOnce()
+	public void RunningTooLongSoundsTheAlarmOnce()
 	{
 		EnemyAI guard = null;
 		Load("GamePlay", () =>
@@ -123,7 +123,7 @@ public class NpcTests : GameTest
 	}
 
 	[Fact]
-	public void N5_GateOpensOnTheFirstCollisionAndCountsAsClosing5sLater()
+	public void GateOpensOnTheFirstCollisionAndCountsAsClosing5sLater()
 	{
 		GateOpenClose gate = null;
 		Load("GamePlay", () => { Player(5); gate = Scenes.Obj("Gate", null, typeof(Collider)).AddComponent<GateOpenClose>(); });
@@ -137,7 +137,7 @@ public class NpcTests : GameTest
 	}
 
 	[Fact]
-	public void N6_ArrowIsGreenNearRedFarAndMovesToTheNextTarget()
+	public void ArrowIsGreenNearRedFarAndMovesToTheNextTarget()
 	{
 		ColorChanger guide = null;
 		Load("GamePlay", () =>
@@ -165,7 +165,7 @@ public class NpcTests : GameTest
 	}
 
 	[Fact]
-	public void N7_ArrowConeSpinnerRotationHelperAndMapMarkerMove()
+	public void ArrowConeSpinnerRotationHelperAndMapMarkerMove()
 	{
 		Constants.Police_Mode = true;
 		Transform marker = null;
@@ -198,7 +198,7 @@ public class NpcTests : GameTest
 	}
 
 	[Fact]
-	public void N8_OneSourcePerClipWithSkippingRestartingAndSilence()
+	public void OneSourcePerClipWithSkippingRestartingAndSilence()
 	{
 		AudioScript audio = null;
 		Load("GamePlay", () =>
@@ -236,7 +236,7 @@ public class NpcTests : GameTest
 	}
 
 	[Fact]
-	public void N9_AnimatorSetupEasesSpeedAndTurnRate()
+	public void AnimatorSetupEasesSpeedAndTurnRate()
 	{
 		HashIDs hash = null;
 		Load("GamePlay", () => hash = Scenes.Obj("Hashes").AddComponent<HashIDs>());
@@ -251,7 +251,7 @@ public class NpcTests : GameTest
 	}
 
 	[Fact]
-	public void N10_ScreenHelpers()
+	public void ScreenHelpers()
 	{
 		Engine.ScreenWidth = 1600; Engine.ScreenHeight = 800;
 		Assert.Equal((800f, 400f), (Utils.getX(400), Utils.getY(240)));
@@ -272,7 +272,7 @@ public class NpcTests : GameTest
 	}
 
 	[Fact]
-	public void N11_RoundResetRestoresHealthTimerAndFlagsButNotScore()
+	public void RoundResetRestoresHealthTimerAndFlagsButNotScore()
 	{
 		StaticVariables.mHealth = 3; StaticVariables.timeFloat = 1; StaticVariables.NoofAnimalsDied = 4;
 		StaticVariables.game_Pause = StaticVariables.TigerAttack = StaticVariables.isDeathAppear = StaticVariables.CrocodileHealth = true;

@@ -45,7 +45,7 @@ public class PlayerTests : GameTest
 	Animator Anim { get { return player.GetComponent<Animator>(); } }
 
 	[Fact]
-	public void P1_StickMovesRelativeToCameraAndRunDoublesSpeed()
+	public void StickMovesRelativeToCameraAndRunDoublesSpeed()
 	{
 		Level();
 		Engine.Axes["Vertical"] = 1;
@@ -81,7 +81,7 @@ public class PlayerTests : GameTest
 	}
 
 	[Fact]
-	public void P2_PunchKickAndSuperPowerHarmAnEnemyOnceAWindow()
+	public void PunchKickAndSuperPowerHarmAnEnemyOnceAWindow()
 	{
 		Level(l => Scenes.Enemy(l, new Vector3(10, 0, 0)), playing: false);
 		EnemyAI enemy = Enemy();
@@ -121,7 +121,7 @@ public class PlayerTests : GameTest
 	}
 
 	[Fact]
-	public void P3_EnemyBlowsHurtAndTheLastOneFailsTheLevel()
+	public void EnemyBlowsHurtAndTheLastOneFailsTheLevel()
 	{
 		Constants.currentLevel = 8;
 		Level(l => Scenes.Enemy(l, new Vector3(3, 0, 0)));
@@ -143,7 +143,7 @@ public class PlayerTests : GameTest
 	}
 
 	[Fact]
-	public void P3_P8_BlowAndDeathRules()
+	public void BlowAndDeathRules()
 	{
 		// An enemy strikes only in the WeaponHit state, 1.5 s apart; damage equal to the health left kills.
 		Level(l => Scenes.Enemy(l, new Vector3(6, 0, 0)));
@@ -163,7 +163,7 @@ public class PlayerTests : GameTest
 	}
 
 	[Fact]
-	public void P4_TargetsInOrderSetOffTheBombFreeTheAllyAndComplete()
+	public void TargetsInOrderSetOffTheBombFreeTheAllyAndComplete()
 	{
 		Level(l =>
 		{
@@ -206,7 +206,7 @@ public class PlayerTests : GameTest
 	}
 
 	[Fact]
-	public void P5_KillAllMissionCompletesWhenTheStartingEnemiesDie()
+	public void KillAllMissionCompletesWhenTheStartingEnemiesDie()
 	{
 		Level(l =>
 		{
@@ -226,7 +226,7 @@ public class PlayerTests : GameTest
 	}
 
 	[Fact]
-	public void P6_PickupsHazardsHealthBarIndicatorAndWeapon()
+	public void PickupsHazardsHealthBarIndicatorAndWeapon()
 	{
 		Level(l => { Trigger("Juice", l, 10, 0); Trigger("cone", l, 20, 0); });
 		Slider health = GameObject.Find("PlayerHealth").GetComponent<Slider>();
@@ -269,7 +269,7 @@ public class PlayerTests : GameTest
 	}
 
 	[Fact]
-	public void P7_PlayerController1MovesFightsIsStruckAndDiesWithWeaponFive()
+	public void PlayerController1MovesFightsIsStruckAndDiesWithWeaponFive()
 	{
 		Constants.currentLevel = 5;
 		PlayerController1 pc = Hero();
@@ -302,7 +302,7 @@ public class PlayerTests : GameTest
 	}
 
 	[Fact]
-	public void P7_PlayerController1WalksSidewaysAndCompletesAtItsTarget()
+	public void PlayerController1WalksSidewaysAndCompletesAtItsTarget()
 	{
 		PlayerController1 pc = Hero();
 		Engine.Axes["Horizontal"] = -1;
@@ -317,7 +317,7 @@ public class PlayerTests : GameTest
 	}
 
 	[Fact]
-	public void P8_EnemyChasesStrikesGivesUpAndDies()
+	public void EnemyChasesStrikesGivesUpAndDies()
 	{
 		Constants.currentLevel = 2;
 		Level(l => Scenes.Enemy(l, new Vector3(6, 0, 0)).name = "Cashier");
@@ -360,7 +360,7 @@ public class PlayerTests : GameTest
 	}
 
 	[Fact]
-	public void P8_EnemyRunsAfterFourSecondsAndFreePlayKillCashIsAFifth()
+	public void EnemyRunsAfterFourSecondsAndFreePlayKillCashIsAFifth()
 	{
 		Constants.Free_Play_Mode = true;
 		Level(l => Scenes.Enemy(l, new Vector3(40, 0, 0)).isAlwaysTracking = true);
@@ -377,7 +377,7 @@ public class PlayerTests : GameTest
 	}
 
 	[Fact]
-	public void P9_TheAllyIsFreedFollowsIsTargetedAndItsDeathFailsTheLevel()
+	public void TheAllyIsFreedFollowsIsTargetedAndItsDeathFailsTheLevel()
 	{
 		Level(l =>
 		{
@@ -400,7 +400,7 @@ public class PlayerTests : GameTest
 	}
 
 	[Fact]
-	public void P10_SpawnerShowsOneEnemyASecondUpToItsCapWhichGrows()
+	public void SpawnerShowsOneEnemyASecondUpToItsCapWhichGrows()
 	{
 		LoadEnemies spawner = null;
 		Level(l =>
@@ -440,7 +440,7 @@ public class PlayerTests : GameTest
 	}
 
 	[Fact]
-	public void P11_CashAppearsAndPickingItPaysThenItReappears()
+	public void CashAppearsAndPickingItPaysThenItReappears()
 	{
 		LoadPaisa paisa = null;
 		Level(l =>
@@ -466,7 +466,7 @@ public class PlayerTests : GameTest
 	}
 
 	[Fact]
-	public void P12_CrouchSliderAndWeaponPickups()
+	public void CrouchSliderAndWeaponPickups()
 	{
 		sitting s = null;
 		Level(l => { s = Sitting(l); Trigger("Sooti", l, 10, 0); Trigger("Paana", l, 20, 0); Trigger("Hockey", l, 30, 0); });
@@ -490,7 +490,7 @@ public class PlayerTests : GameTest
 	}
 
 	[Fact]
-	public void P13_BombCountsDownBlastsOpensTheWallAndGoes()
+	public void BombCountsDownBlastsOpensTheWallAndGoes()
 	{
 		BombController bomb = null;
 		Load("GamePlay", () => { Scenes.GamePlay(); GameObject.Find("LevelLoader").SetActive(false); bomb = Bomb(Scenes.Obj("Level")); });
@@ -509,7 +509,7 @@ public class PlayerTests : GameTest
 	}
 
 	[Fact]
-	public void P14_DoorIsHeldUntilItsKeyIsTaken()
+	public void DoorIsHeldUntilItsKeyIsTaken()
 	{
 		Level(l =>
 		{
