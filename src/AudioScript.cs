@@ -58,8 +58,7 @@ public class AudioScript : MonoBehaviour {
 	/// </summary>
 	AudioSource getAudioSource(AudioClip clip, bool loop, bool playAwake, float vol)
 	{
-		AudioSource source=null;
-		source=(AudioSource)this.gameObject.AddComponent<AudioSource>();
+		AudioSource source=this.gameObject.AddComponent<AudioSource>();
 		source.clip=clip;
 		source.loop=loop;
 		source.playOnAwake=playAwake;

@@ -58,7 +58,6 @@ public class EnemyAI : MonoBehaviour
         // The health bar's starting z scale is taken as full health; damage shrinks it and
         // resetEnemy restores this value.
         maxHealth = livebars[0].localScale.z;
-        initialPosition = new Vector3();
         initialPosition = transform.position;
 
         // Must run before the animator lines below, because it rebuilds patrolWayPoints and drops
@@ -103,7 +102,7 @@ public class EnemyAI : MonoBehaviour
     //after each 4 seconds bot will run faster
     public void showFastRunning()
     {
-        StartCoroutine(showFastRun((4.0f)));	
+        StartCoroutine(showFastRun(4.0f));	
     }
 
     /// <summary>
@@ -467,7 +466,7 @@ public class EnemyAI : MonoBehaviour
             mAnimator.SetBool("isDeath",true);
             livebars[0].gameObject.SetActive(false);
             livebars[1].gameObject.SetActive(false);
-            StartCoroutine(RemoveEmemyFormScene((3.5f)));	
+            StartCoroutine(RemoveEmemyFormScene(3.5f));	
             if(isSubPlayer)
             {
                 // Slow motion while the ally dies, undone when it is removed 3.5 s later along

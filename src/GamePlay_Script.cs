@@ -116,9 +116,9 @@ public class GamePlay_Script : MonoBehaviour {
         // scene was loaded.
         Time.timeScale = 1;
 
-        // Find returns null if no object named "GP" exists, and the member access then throws, so
+        // Find returns null if no object named "GP" exists, and GP_sound.SetActive then throws, so
         // every gameplay scene needs a "GP" object.
-        GP_sound = GameObject.Find("GP").gameObject;
+        GP_sound = GameObject.Find("GP");
 
         StartCoroutine(loadingScreen());
     }
@@ -365,7 +365,7 @@ public class GamePlay_Script : MonoBehaviour {
             {
                 // Free play pays per kill plus a fifth of LevelBonus, using integer division. With
                 // 7 kills and LevelBonus 50: 7*50 + 10 = 360.
-                Constants.CashInHand += (Constants.enemyDiedCouter * Constants.LevelBonus + ((int)(Constants.LevelBonus / 5)));
+                Constants.CashInHand += Constants.enemyDiedCouter * Constants.LevelBonus + Constants.LevelBonus / 5;
                 if (Constants.enemyDiedCouter > PlayerPrefs.GetInt("BestScoreInFreeMode", 0))
                 {
                     PlayerPrefs.SetInt("BestScoreInFreeMode", Constants.enemyDiedCouter);
@@ -395,7 +395,7 @@ public class GamePlay_Script : MonoBehaviour {
             SelteMex.MelrovikAds.logScreen("User Completed : " + Application.loadedLevelName);
             if (Constants.Free_Play_Mode)
             {
-                Constants.CashInHand += (Constants.enemyDiedCouter * Constants.LevelBonus + ((int)(Constants.LevelBonus / 5)));
+                Constants.CashInHand += Constants.enemyDiedCouter * Constants.LevelBonus + Constants.LevelBonus / 5;
                 if (Constants.enemyDiedCouter > PlayerPrefs.GetInt("BestScoreInFreeMode", 0))
                 {
                     PlayerPrefs.SetInt("BestScoreInFreeMode", Constants.enemyDiedCouter);

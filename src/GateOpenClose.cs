@@ -17,7 +17,6 @@ public class GateOpenClose : MonoBehaviour {
     {
         // The position is saved at start, before any movement, so it can serve as the reference
         // point.
-        startingPostion = new Vector3();
         startingPostion = transform.position;
     }
 

@@ -33,7 +33,7 @@ public class LevelSelectionScript : MonoBehaviour, IinAppPurchaseEvents {
 	void Awake()
 	{
 		GameObject.Find("MM").GetComponent<AudioSource>().mute = false;
-		loadingScreen.gameObject.SetActive (true);
+		loadingScreen.SetActive (true);
 		random_loading_number = Random.Range (0, 2);
 		Debug.Log ("+++" + loadingScreen);
 		length_loading_game_object = loadingScreen.transform.childCount;

@@ -52,7 +52,7 @@ public class PlayerController : MonoBehaviour {
 		Constants.Level_Paused_State = false;
 		Constants.Level_Failed_State = false;
         Constants.enemyDiedCouter = 0;
-		currentHealth = (int)Constants.playerHealthPerLevel[Constants.currentLevel];
+		currentHealth = Constants.playerHealthPerLevel[Constants.currentLevel];
 		Time.timeScale = 1;
 		superPowerTime = SuperPowerTimeRequired;
 		WalkingSpeed = MovementSpeed;

@@ -53,15 +53,12 @@ public class Utils
 	}
 	
 	/// <summary>
-	/// Adjusts x scale and x position for aspect ratio against a 960x640 base; the y factor l is
-	/// computed but not applied.
+	/// Adjusts x scale and x position for aspect ratio against a 960x640 base.
 	/// </summary>
 	public static void makeMultiresObject(Transform obj)
 	{
 		float i = obj.localScale.x;
-		float j = obj.localScale.y;
 		float k1 = i * 640f / 960f * Screen.width / Screen.height;
-		float l = j * 960f / 640f * Screen.width / Screen.height;
 		obj.localScale = new Vector3(k1, obj.localScale.y, obj.localScale.z);
 		float k = obj.localPosition.x * 640f / 960f * Screen.width / Screen.height;
 		obj.localPosition = new Vector3(k, obj.localPosition.y, obj.localPosition.z);
@@ -81,8 +78,7 @@ public class Utils
 	
 	public static float getMultiObjPosX(float x)
 	{
-		float x1 = x * 640f / 960f * Screen.width / Screen.height;
-		return x1;
+		return x * 640f / 960f * Screen.width / Screen.height;
 	}
 	
 	/// <summary>

@@ -30,7 +30,6 @@ namespace UnityEngine
 				if (t != typeof(RectTransform)) AddComponent(t);
 		}
 
-		public GameObject gameObject { get { return this; } }
 		public Transform transform { get { return transformValue; } }
 		public bool activeSelf { get { return activeSelfValue; } }
 		public bool activeInHierarchy
