@@ -18,7 +18,7 @@ public class DialogAnimation : MonoBehaviour {
 
 			// Centers the dialog first so MoveFrom slides it from the chosen start point back to
 			// center.
-			this.gameObject.GetComponent<RectTransform>().localPosition=new Vector3(0,0,0);
+			this.gameObject.GetComponent<RectTransform>().localPosition=Vector3.zero;
 			if(temp==1)		iTween.MoveFrom(this.gameObject,iTween.Hash("x",0f,"time",1f));
 			else if(temp==2)		iTween.MoveFrom(this.gameObject,iTween.Hash("y",0f,"time",1f));
 			else if(temp==3)		iTween.MoveFrom(this.gameObject, iTween.Hash("y", Screen.height, "time", 1f));
