@@ -97,93 +97,93 @@ public class AudioScript : MonoBehaviour {
 	/// The int picks the sound: -1 starts the music, other values pick one effect. Nothing plays
 	/// while StaticVariables.soundsEnabled is false.
 	/// </summary>
-	public void playMusic(int animation)
+	public void playMusic(int soundCode)
 	{
 		if(StaticVariables.soundsEnabled==true)
 		{
-			if(animation == 0 && !tigerAttackSource.isPlaying)
+			if(soundCode == 0 && !tigerAttackSource.isPlaying)
 			{
 				tigerAttackSource.Play();
 			}
-			else if(animation == 1 && !CrocodileAttackSource.isPlaying)
+			else if(soundCode == 1 && !CrocodileAttackSource.isPlaying)
 			{
 				CrocodileAttackSource.Play();
 			}
-			else if(animation == 3 && !LevelCompleteSource.isPlaying) 
+			else if(soundCode == 3 && !LevelCompleteSource.isPlaying) 
 			{
 				LevelCompleteSource.Play();
 			}
-			else if( animation == 4 && !LevelFailSource.isPlaying )
+			else if( soundCode == 4 && !LevelFailSource.isPlaying )
 			{
 				LevelFailSource.Play();
 			}
-			else if(animation == 2) 
+			else if(soundCode == 2) 
 			{
 				// Unlike the other effects, eating restarts on every call instead of being skipped
 				// while it plays.
 				eatingSource.Play();
 			}
-			else if(animation == -1) //Start background music
+			else if(soundCode == -1) //Start background music
 			{
 				bgMusicAudioSource.Play();
-			}else if(animation == 5)
+			}else if(soundCode == 5)
 			{
 				if(!tigerDeathSource.isPlaying)
 				tigerDeathSource.Play();
 			}
-			else if(animation == 6)
+			else if(soundCode == 6)
 			{
 				if(!smallAttackSource.isPlaying)
 					smallAttackSource.Play();
 			}
-			else if(animation == 7)
+			else if(soundCode == 7)
 			{
 				if(!runSource.isPlaying)
 					runSource.Play();
 			}
-			else if(animation == 8)
+			else if(soundCode == 8)
 			{
 				if(!waterSplashSource.isPlaying)
 					waterSplashSource.Play();
 			}
-			else if(animation == 9)
+			else if(soundCode == 9)
 			{
 				if(!crashSource.isPlaying)
 					crashSource.Play();
 			}
 			
 			
-			else if(animation == 11)
+			else if(soundCode == 11)
 			{
 				if(!HowlingSource.isPlaying)
 					HowlingSource.Play();
 			}
 			
-			else if(animation == 12)
+			else if(soundCode == 12)
 			{
 				if(!DeerDeathSource.isPlaying)
 					DeerDeathSource.Play();
 			}
 			
-			else if(animation == 14)
+			else if(soundCode == 14)
 			{
 				if(!HorseDeathSource.isPlaying)
 					HorseDeathSource.Play();
 			}
 			
-			else if(animation == 15)
+			else if(soundCode == 15)
 			{
 				if(!ZebraDeathSource.isPlaying)
 					ZebraDeathSource.Play();
 			}
 			
-			else if(animation == 13)
+			else if(soundCode == 13)
 			{
 				if(!ElephantSource.isPlaying)
 					ElephantSource.Play();
 			}
 		}
-		if(animation == -2) //Stop background music
+		if(soundCode == -2) //Stop background music
 		{
 			bgMusicAudioSource.Stop();
 		}

@@ -28,13 +28,13 @@ public class PlayerJoyStick : MonoBehaviour
 	public bool isWallAppear=false;
 
 	private bool isJumping;
-	private bool once;
+	private bool isJumpRequested;
 	/// <summary>
 	/// The jump is only requested here; Update starts the coroutine on the next frame, so several
 	/// calls within one frame give one jump.
 	/// </summary>
 	public void isJumping_call_anim() {
-	    once = true;
+	    isJumpRequested = true;
 	}
 	
 	private IEnumerator call_jump_animation() {
@@ -70,12 +70,12 @@ public class PlayerJoyStick : MonoBehaviour
 	    isAttacking = false;
 	}
 	
-	private bool once_ani;
+	private bool isAttackRequested;
 	/// <summary>
 	/// Same deferred pattern as the jump request.
 	/// </summary>
 	public void isAttacking_call_anim() {
-	    once_ani = true;
+	    isAttackRequested = true;
 	}
 	
 	void Start () 
@@ -98,13 +98,13 @@ public class PlayerJoyStick : MonoBehaviour
 	void Update () 
 	{
 		//call animations booleans...
-		if (once) {
-		    once = false;
+		if (isJumpRequested) {
+		    isJumpRequested = false;
 		    StartCoroutine(call_jump_animation());
 		}
 		
-		if (once_ani) {
-		    once_ani = false;
+		if (isAttackRequested) {
+		    isAttackRequested = false;
 		    StartCoroutine(call_attack_animation());
 		}
 		

@@ -41,11 +41,11 @@ public class PlayerJoyStickMouse : MonoBehaviour
 
 	public int animIndex = 1;
 
-	private bool once;
+	private bool isJumpRequested;
 
 	private bool isAttacking;
 
-	private bool once_ani;
+	private bool isAttackRequested;
 
 	private string previous_State_ani;
 
@@ -83,7 +83,7 @@ public class PlayerJoyStickMouse : MonoBehaviour
 	
 	public void isJumping_call_anim()
 	{
-		once = true;
+		isJumpRequested = true;
 	}
 	
 	/// <summary>
@@ -130,7 +130,7 @@ public class PlayerJoyStickMouse : MonoBehaviour
 	
 	public void isAttacking_call_anim()
 	{
-		once_ani = true;
+		isAttackRequested = true;
 	}
 	
 	/// <summary>
@@ -148,15 +148,15 @@ public class PlayerJoyStickMouse : MonoBehaviour
 			isAttacking_call_anim();
 		}
 		
-		if (once)
+		if (isJumpRequested)
 		{
-			once = false;
+			isJumpRequested = false;
 			StartCoroutine(call_jump_animation());
 		}
 		
-		if (once_ani)
+		if (isAttackRequested)
 		{
-			once_ani = false;
+			isAttackRequested = false;
 			StartCoroutine(call_attack_animation());
 		}
 		
