@@ -13,8 +13,8 @@ public class Utils
 	/// </summary>
 	public static float getX(float valX)
 	{
-		float i = valX / 800f * 100f;
-		return i / 100f * Screen.width;
+		float percent = valX / 800f * 100f;
+		return percent / 100f * Screen.width;
 	}
 	
 	/// <summary>
@@ -22,8 +22,8 @@ public class Utils
 	/// </summary>
 	public static float getY(float valY)
 	{
-		float i = valY / 480f * 100f;
-		return i / 100f * Screen.height;
+		float percent = valY / 480f * 100f;
+		return percent / 100f * Screen.height;
 	}
 	
 	public bool isBackKeyPressed()
@@ -33,14 +33,14 @@ public class Utils
 	
 	public static float percX(float valX)
 	{
-		float i = valX / 800f * 100f;
-		return i / 100f * Screen.width;
+		float percent = valX / 800f * 100f;
+		return percent / 100f * Screen.width;
 	}
 	
 	public static float percY(float valY)
 	{
-		float i = valY / 480f * 100f;
-		return i / 100f * Screen.height;
+		float percent = valY / 480f * 100f;
+		return percent / 100f * Screen.height;
 	}
 	
 	/// <summary>
@@ -57,23 +57,21 @@ public class Utils
 	/// </summary>
 	public static void makeMultiresObject(Transform obj)
 	{
-		float i = obj.localScale.x;
-		float k1 = i * 640f / 960f * Screen.width / Screen.height;
-		obj.localScale = new Vector3(k1, obj.localScale.y, obj.localScale.z);
-		float k = obj.localPosition.x * 640f / 960f * Screen.width / Screen.height;
-		obj.localPosition = new Vector3(k, obj.localPosition.y, obj.localPosition.z);
+		float scaleX = obj.localScale.x;
+		float newScaleX = scaleX * 640f / 960f * Screen.width / Screen.height;
+		obj.localScale = new Vector3(newScaleX, obj.localScale.y, obj.localScale.z);
+		float newPositionX = obj.localPosition.x * 640f / 960f * Screen.width / Screen.height;
+		obj.localPosition = new Vector3(newPositionX, obj.localPosition.y, obj.localPosition.z);
 	}
 	
 	public static float getMultiObjectX(Transform obj)
 	{
-		float i = obj.localScale.x;
-		return i * 640f / 960f * Screen.width / Screen.height;
+		return obj.localScale.x * 640f / 960f * Screen.width / Screen.height;
 	}
 	
 	public static float getMultiObjectY(Transform obj)
 	{
-		float i = obj.localScale.y;
-		return i * 960f / 640f * Screen.width / Screen.height;
+		return obj.localScale.y * 960f / 640f * Screen.width / Screen.height;
 	}
 	
 	public static float getMultiObjPosX(float x)
