@@ -57,8 +57,7 @@ public class Utils
 	/// </summary>
 	public static void makeMultiresObject(Transform obj)
 	{
-		float scaleX = obj.localScale.x;
-		float newScaleX = scaleX * 640f / 960f * Screen.width / Screen.height;
+		float newScaleX = obj.localScale.x * 640f / 960f * Screen.width / Screen.height;
 		obj.localScale = new Vector3(newScaleX, obj.localScale.y, obj.localScale.z);
 		float newPositionX = obj.localPosition.x * 640f / 960f * Screen.width / Screen.height;
 		obj.localPosition = new Vector3(newPositionX, obj.localPosition.y, obj.localPosition.z);
